@@ -206,10 +206,10 @@ namespace TorleLix.Xml.Documents.XPath
         /// <returns>Null or the value that is based on the query.</returns>
         public string GetElementValue(XNode node, string expression)
         {
-            // The null-conditional makes a missing element give null instead of throwing. Value
+            // A missing node or a missing element gives null instead of throwing. Value
             // joins all descendant text, so an element with child elements returns their texts run
             // together.
-            return GetElement(node, expression)?.Value;
+            return node == null ? null : GetElement(node, expression)?.Value;
         }
 
         public override string ToString()

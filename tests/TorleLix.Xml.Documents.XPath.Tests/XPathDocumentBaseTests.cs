@@ -91,7 +91,7 @@ namespace TorleLix.Xml.Documents.XPath.Tests
 
         /// <summary>
         /// Elements are selected from the root or relative to a node, and GetElementValue gives the
-        /// text, or null where the element is missing.
+        /// text, or null where the element or the node it starts from is missing.
         /// </summary>
         [Fact]
         public void GetElements_FromRootAndRelativeToNode()
@@ -105,6 +105,7 @@ namespace TorleLix.Xml.Documents.XPath.Tests
             Assert.Equal("7", document.GetElement(second, "y:Id").Value);
             Assert.Equal("B", document.GetElementValue(second, "y:Name"));
             Assert.Null(document.GetElementValue(first, "y:Id"));
+            Assert.Null(document.GetElementValue(document.GetElement("//y:Missing"), "y:Name"));
         }
 
         /// <summary>
